@@ -23,9 +23,13 @@ public static class ErpStub
             while (true)
             {
                 HttpListenerContext context = await listener.GetContextAsync();
-                JObject request = JObject.Parse(new StreamReader(context.Request.InputStream).ReadToEnd());
-                byte[] reply = Encoding.UTF8.GetBytes(Listele((JObject)request["scf_fatura_listele"], faturalar, sessionId).ToString());
-                context.Response.OutputStream.Write(reply);
+                if (context.Request.Url.AbsolutePath.EndsWith("/scf/json"))
+                {
+                    JObject request = JObject.Parse(new StreamReader(context.Request.InputStream).ReadToEnd());
+                    byte[] reply = Encoding.UTF8.GetBytes(Listele((JObject)request["scf_fatura_listele"], faturalar, sessionId).ToString());
+                    context.Response.OutputStream.Write(reply);
+                }
+                else context.Response.StatusCode = 404;
                 context.Response.Close();
             }
         });
