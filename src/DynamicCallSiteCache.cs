@@ -20,7 +20,7 @@ namespace DiaClass
             // The request is built from single-quoted JSON, which JObject.Parse accepts.
             // firma_kodu and donem_kodu are inserted unquoted, so firmano and donemno must be
             // numeric text or parsing fails.
-            string resetcontent = "{'scf_fatura_listele' :{" +
+            string requestContent = "{'scf_fatura_listele' :{" +
                                        "'session_id': '" + Sabitler.session_id + "'," +
                                        "'firma_kodu': " + firmano + "," +
                                        "'donem_kodu': " + donemno + "," +
@@ -35,11 +35,11 @@ namespace DiaClass
 
             // The logged copy masks session_id so the file written next to the executable never
             // holds the live session, and it is overwritten on each call.
-            JObject logContent = JObject.Parse(resetcontent);
+            JObject logContent = JObject.Parse(requestContent);
             logContent["scf_fatura_listele"]["session_id"] = "***";
             File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "\\GetFatura.txt", logContent.ToString());
             // The request is parsed again so the masked log object is not the one sent.
-            dynamic response = Sabitler.sendMessageToServer(JObject.Parse(resetcontent), Sabitler.scfEk);
+            dynamic response = Sabitler.sendMessageToServer(JObject.Parse(requestContent), Sabitler.scfEk);
             if (response == null) { return "Fatura getirilirken, bağlantı hatası oluştu."; }
             else
             {
