@@ -47,8 +47,7 @@ namespace DiaClass
                 // error branches.
                 if (response.code == "200")
                 {
-                    var res = response.result;
-                    foreach (dynamic s in res)
+                    foreach (dynamic s in response.result)
                     {
                         FaturaItem fi = new FaturaItem();
                         fi._key = s._key;
